@@ -279,24 +279,24 @@ public class GameController : MonoBehaviour
 
         // Phase prefabs are named after the base path plus "p1" or "p2", for example
         // "Levels/Level41p1".
-        level = Resources.Load<GameObject>(PlayerPrefs.GetString("load") + "p"+(phaseOfThreeOfThree + 1).ToString());
+        level = Resources.Load<GameObject>(PlayerPrefs.GetString("load") + "p"+phaseOfThreeOfThree.ToString());
 
-        Debug.Log(PlayerPrefs.GetString("load") + "p" + (phaseOfThreeOfThree + 1).ToString());
+        Debug.Log(PlayerPrefs.GetString("load") + "p" + phaseOfThreeOfThree.ToString());
         loadedLevel = Instantiate(level, pictureCanvas.transform);
 
     }
 
     public void gameEnd(GameObject screen)
     {
-        // Multi-phase levels: 40-44, 51 and 65. Any end, win or fail, moves on to the next phase
-        // until two phases are done.
-        if(levelID >= 40 && levelID <= 44 || levelID == 51 || levelID == 65)
+        // Multi-phase levels: 40-44, 51 and 65. A win moves on to the next phase until two phases
+        // are done; a fail ends the level at once.
+        if((levelID >= 40 && levelID <= 44 || levelID == 51 || levelID == 65) && (screen == levelCompleted || screen == bonsCompleted))
         {
             if(phaseOfThreeOfThree != 2)
             {
                 StartCoroutine(nextPhase());
                 // Incremented before the coroutine's one-second wait ends, so nextPhase loads the
-                // phase number that follows.
+                // phase with this number.
                 phaseOfThreeOfThree += 1;
 
                 return;

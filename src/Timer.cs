@@ -56,9 +56,7 @@ public class Timer : MonoBehaviour
             // 180 s shows as "3:00", 65 s as "1:05".
             time.text = string.Format("{0:D1}:{1:D2}", timeSpan.Minutes, timeSpan.Seconds);
 
-            // The loop stops once the game ends, so time running out fails the level only once; on
-            // multi-phase levels gameEnd moves to the next phase instead and the count keeps going
-            // below zero.
+            // The loop stops once the game ends, so time running out fails the level only once.
             if (seconds == 0)
             {
 
