@@ -59,7 +59,7 @@ namespace UnityEngine
                     yield return go;
         }
 
-        public static IEnumerable<T> All<T>() => Objects().SelectMany(o => o.components.OfType<T>()).ToList();
+        public static List<T> All<T>() => Objects().SelectMany(o => o.components.OfType<T>()).ToList();
 
         public static void Tap(Vector2 screenPoint) => nextTouch = screenPoint;
 
@@ -86,7 +86,7 @@ namespace UnityEngine
             nextKey = KeyCode.None;
             if (touch != null)
                 Click(touch.Value);
-            List<MonoBehaviour> behaviours = All<MonoBehaviour>().ToList();
+            List<MonoBehaviour> behaviours = All<MonoBehaviour>();
             Awaken(behaviours);
             foreach (MonoBehaviour b in behaviours.Where(b => !b.started))
             {
