@@ -42,8 +42,8 @@ public class GameTests
             Host.Command(command);
     }
 
-    static (string, int)[] Stars(int firstLevel, int lastLevel, int stars = 3) =>
-        Enumerable.Range(firstLevel, lastLevel - firstLevel + 1).Select(id => ("level" + id + "stars", stars)).ToArray();
+    static (string, int)[] Stars(int firstLevel, int lastLevel) =>
+        Enumerable.Range(firstLevel, lastLevel - firstLevel + 1).Select(id => ("level" + id + "stars", 3)).ToArray();
 
     /// <summary>
     /// Opens a level from its page of the level selection.
