@@ -68,11 +68,10 @@ public static class Host
     {
         foreach (GameObject go in Engine.Objects())
         {
-            Vector3 at = go.transform.position;
             Text text = go.GetComponent<Text>();
             Image image = go.GetComponent<Image>();
             SpriteRenderer renderer = go.GetComponent<SpriteRenderer>();
-            if (Math.Abs(at.x) > Engine.Width / 2 || Math.Abs(at.y) > Engine.Height / 2)
+            if (!Engine.OnScreen(go.transform.position))
                 continue;
             if (text != null && text.text != "")
                 Console.WriteLine($"{go.name}: \"{text.text.Replace("\n", " / ")}\"");

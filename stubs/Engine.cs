@@ -47,14 +47,14 @@ namespace UnityEngine
         /// <summary>
         /// Active objects of the scene, parents before children, in drawing order.
         /// </summary>
-        public static IEnumerable<GameObject> Objects() => roots.ToList().SelectMany(r => Tree(r.transform));
+        public static IEnumerable<GameObject> Objects() => roots.SelectMany(r => Tree(r.transform));
 
         static IEnumerable<GameObject> Tree(Transform t)
         {
             if (!t.gameObject.activeSelf)
                 yield break;
             yield return t.gameObject;
-            foreach (Transform child in t.children.ToList())
+            foreach (Transform child in t.children)
                 foreach (GameObject go in Tree(child))
                     yield return go;
         }
@@ -73,7 +73,7 @@ namespace UnityEngine
 
         public static void Wait(float seconds)
         {
-            for (int frames = (int)Math.Round(seconds / FrameTime); frames > 0 && !quit; frames--)
+            for (int count = (int)Math.Round(seconds / FrameTime); count > 0 && !quit; count--)
                 Frame();
         }
 
@@ -140,7 +140,7 @@ namespace UnityEngine
         static void Click(Vector2 point)
         {
             Vector3 world = new Vector3(point.x - Width / 2, point.y - Height / 2, 0);
-            if (Math.Abs(world.x) > Width / 2 || Math.Abs(world.y) > Height / 2)
+            if (!OnScreen(world))
                 return;
             Graphic hit = All<Graphic>().LastOrDefault(g => g.raycastTarget && g.transform is RectTransform rect
                 && Math.Abs(world.x - rect.position.x) <= rect.sizeDelta.x / 2 && Math.Abs(world.y - rect.position.y) <= rect.sizeDelta.y / 2);
@@ -154,6 +154,8 @@ namespace UnityEngine
                 Print(e.ToString());
             }
         }
+
+        public static bool OnScreen(Vector3 world) => Math.Abs(world.x) <= Width / 2 && Math.Abs(world.y) <= Height / 2;
 
         public static void Run(Component owner, IEnumerator body) => Step(new Routine { owner = owner, body = body });
 
@@ -190,7 +192,7 @@ namespace UnityEngine
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (f.GetValue(c) is Object o && map.TryGetValue(o, out Object inner))
                             f.SetValue(c, inner);
-            Awaken(Tree(copy.transform).SelectMany(o => o.components.OfType<MonoBehaviour>()));
+            Awaken(Tree(copy.transform).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList());
             return copy;
         }
 
