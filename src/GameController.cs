@@ -221,7 +221,7 @@ public class GameController : MonoBehaviour
     {
         // Going to the background pauses the game unless it has ended or the pause screen is
         // already up.
-        if (!gameEnded && UIphase != 1)
+        if (pause && !gameEnded && UIphase != 1)
             ShowPauseScreen();
     }
 

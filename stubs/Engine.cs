@@ -118,6 +118,8 @@ namespace UnityEngine
             {
                 b.awoken = true;
                 Call(b, "Awake");
+                // As in the engine, each object gets OnApplicationPause(false) as it starts.
+                Call(b, "OnApplicationPause", false);
             }
         }
 

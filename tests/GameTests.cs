@@ -229,6 +229,7 @@ public class GameTests
     public void PauseBlocksThePictureAndResumesOrLeavesToTheMenu()
     {
         GameController game = Open(0);
+        Assert.Equal(-1000, At("pauseScreen").y);
         Play("tap PauseButton", "tap 200 300");
         Assert.True(Shown("pauseScreen") && Get<Image>("pauseBG").raycastTarget);
         Assert.Equal(0, game.wrongClicks);
