@@ -34,7 +34,7 @@ public static class Host
                 if (target == null)
                     Console.WriteLine("nothing named " + argument);
                 else
-                    Engine.Tap(target.transform.position + new Vector3(Engine.Width / 2, Engine.Height / 2, 0));
+                    Engine.Tap(target.transform.position + Engine.ScreenCentre);
                 break;
             case "back":
                 Engine.Press(KeyCode.Escape);

@@ -12,6 +12,10 @@ namespace UnityEngine
     public static class Engine
     {
         public const float Width = 1920, Height = 1080, FrameTime = 1 / 30f;
+        /// <summary>
+        /// The screen point of the world origin: screen points less this are world points.
+        /// </summary>
+        public static readonly Vector3 ScreenCentre = new Vector3(Width / 2, Height / 2, 0);
 
         public static float time;
         static long frames;
@@ -141,7 +145,7 @@ namespace UnityEngine
         /// </summary>
         static void Click(Vector2 point)
         {
-            Vector3 world = new Vector3(point.x - Width / 2, point.y - Height / 2, 0);
+            Vector3 world = (Vector3)point - ScreenCentre;
             if (!OnScreen(world))
                 return;
             Graphic hit = All<Graphic>().LastOrDefault(g => g.raycastTarget && g.transform is RectTransform rect

@@ -149,7 +149,7 @@ namespace UnityEngine
     {
         public static Camera main => Engine.All<Camera>().FirstOrDefault();
 
-        public Vector3 ScreenToWorldPoint(Vector3 position) => position - new Vector3(Engine.Width / 2, Engine.Height / 2, 0);
+        public Vector3 ScreenToWorldPoint(Vector3 position) => position - Engine.ScreenCentre;
     }
 
     public class WaitForSeconds
