@@ -50,7 +50,7 @@ public class GameController : MonoBehaviour
     /// Counts finished phases on multi-phase levels; gameEnd ends the game only once this reaches
     /// 2, so such a level has three phases.
     /// </summary>
-    int phaseOfThreeOfThree = 0;
+    int finishedPhases = 0;
 
     int UIphase = 0;
 
@@ -91,8 +91,6 @@ public class GameController : MonoBehaviour
     /// </summary>
     IEnumerator fadingPicture()
     {
-        Color startColor = objToFade.color;
-
         while (!gameEnded)
         {
             yield return new WaitForSeconds(3.5f);
@@ -279,9 +277,9 @@ public class GameController : MonoBehaviour
 
         // Phase prefabs are named after the base path plus "p1" or "p2", for example
         // "Levels/Level41p1".
-        level = Resources.Load<GameObject>(PlayerPrefs.GetString("load") + "p"+phaseOfThreeOfThree.ToString());
+        level = Resources.Load<GameObject>(PlayerPrefs.GetString("load") + "p"+finishedPhases.ToString());
 
-        Debug.Log(PlayerPrefs.GetString("load") + "p" + phaseOfThreeOfThree.ToString());
+        Debug.Log(PlayerPrefs.GetString("load") + "p" + finishedPhases.ToString());
         loadedLevel = Instantiate(level, pictureCanvas.transform);
 
     }
@@ -292,12 +290,12 @@ public class GameController : MonoBehaviour
         // are done; a fail ends the level at once.
         if((levelID >= 40 && levelID <= 44 || levelID == 51 || levelID == 65) && (screen == levelCompleted || screen == bonsCompleted))
         {
-            if(phaseOfThreeOfThree != 2)
+            if(finishedPhases != 2)
             {
                 StartCoroutine(nextPhase());
                 // Incremented before the coroutine's one-second wait ends, so nextPhase loads the
                 // phase with this number.
-                phaseOfThreeOfThree += 1;
+                finishedPhases += 1;
 
                 return;
             }
