@@ -159,11 +159,11 @@ public class Levels : MonoBehaviour
             {
                 // Dims the lock icon; buttons laid out without a fourth child use the first one
                 // instead.
-                gameObject.transform.GetChild(3).transform.GetChild(0).GetComponent<Image>().DOFade(0.5f, 0.1f);
+                gameObject.transform.GetChild(3).GetChild(0).GetComponent<Image>().DOFade(0.5f, 0.1f);
             }
             catch
             {
-                gameObject.transform.GetChild(0).transform.GetChild(0).GetComponent<Image>().DOFade(0.5f, 0.1f);
+                gameObject.transform.GetChild(0).GetChild(0).GetComponent<Image>().DOFade(0.5f, 0.1f);
             }
 
                 
@@ -183,18 +183,18 @@ public class Levels : MonoBehaviour
     public void onClick()
     {
 
-        int inten;
+        int snapIndex;
 
         // Saves the scroll page; if the button's parent is not a snap page it tries the
         // grandparent.
-        control.snap.GetSnapIndexOfChild(gameObject.GetComponent<RectTransform>().parent.GetComponent<RectTransform>(), out inten);
-        PlayerPrefs.SetInt("scroll", inten);
-        if (inten == 0)
+        control.snap.GetSnapIndexOfChild(gameObject.GetComponent<RectTransform>().parent.GetComponent<RectTransform>(), out snapIndex);
+        PlayerPrefs.SetInt("scroll", snapIndex);
+        if (snapIndex == 0)
         {
             try
             {
-                control.snap.GetSnapIndexOfChild(gameObject.GetComponent<RectTransform>().parent.GetComponent<RectTransform>().parent.GetComponent<RectTransform>(), out inten);
-                PlayerPrefs.SetInt("scroll", inten);
+                control.snap.GetSnapIndexOfChild(gameObject.GetComponent<RectTransform>().parent.GetComponent<RectTransform>().parent.GetComponent<RectTransform>(), out snapIndex);
+                PlayerPrefs.SetInt("scroll", snapIndex);
             }
             catch
             {
