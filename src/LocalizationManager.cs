@@ -85,29 +85,29 @@ public class LocalizationManager {
             return Application.systemLanguage;
         }
 
-        SystemLanguage temp;
+        SystemLanguage language;
 
         try
         {
-            temp = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), lang);
+            language = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), lang);
         }
         catch
         {
             // A name with no matching enum value gives Unknown.
-            temp = SystemLanguage.Unknown;
+            language = SystemLanguage.Unknown;
         }
 
-        return temp;
+        return language;
     }
 
     public void init(string currentLanguage) {
 		localizedContent = new Dictionary<string, Dictionary<string, string>>();
 		initStrings();
 
-        string t = "";
+        string languageCode = "";
         
-        if(unityLanguages.TryGetValue(currentLanguage, out t)){
-            _currentLanguage = t;
+        if(unityLanguages.TryGetValue(currentLanguage, out languageCode)){
+            _currentLanguage = languageCode;
         }
         else
         {
