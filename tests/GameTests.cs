@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.UI.ScrollSnaps;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -155,7 +156,7 @@ public class GameTests
         Assert.NotNull(GameObject.Find("Level2(Clone)"));
         Play("back", "back");
         Assert.Equal((0f, -1900f), (At("phaseOne").x, At("phaseZero").x));
-        Assert.Equal(-4000, At("Content").x);
+        Assert.Equal(-DirectionalScrollSnap.PageSpacing, At("Content").x);
         Play("back");
         Assert.Equal(1700, At("phaseOne").x);
         Assert.False(Engine.quit);
